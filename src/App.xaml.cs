@@ -1,0 +1,10 @@
+using System.Windows;
+
+
+namespace Road3App
+{
+    public partial class App : Application
+    {
+
+    }
+}
