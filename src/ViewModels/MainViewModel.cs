@@ -6,7 +6,6 @@ using Road3App.Views.UserControls;
 using Road3App.Views.UserControls.EditControls;
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Ink;
 

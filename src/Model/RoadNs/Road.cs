@@ -1,4 +1,3 @@
-using Road3App.Infrastructure;
 using Road3App.Model.CrossroadNs;
 using System;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Road3App.Model.CrossroadNs;
 using System;
 using System.Linq;
 

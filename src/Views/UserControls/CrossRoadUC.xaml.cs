@@ -1,5 +1,4 @@
 using Road3App.Model.CrossroadNs;
-using Road3App.Views.Windows;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using Road3App.Model;
 using Road3App.Model.CrossroadNs;
-using Road3App.Model.VehicleNs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

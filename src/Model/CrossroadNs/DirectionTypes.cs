@@ -1,0 +1,9 @@
+namespace Road3App.Model.CrossroadNs
+{
+    public enum DirectionTypes
+    {
+        Forward,
+        Right,
+        Left
+    }
+}

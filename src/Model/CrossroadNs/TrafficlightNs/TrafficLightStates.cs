@@ -1,0 +1,11 @@
+namespace Road3App.Model.CrossroadNs.TrafficlightNs
+{
+    public enum TrafficLightStates
+    {
+        Red,
+        RedYellow,
+        Yellow,
+        Green,
+        YellowBlinking
+    }
+}
