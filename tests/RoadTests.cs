@@ -96,5 +96,45 @@ namespace Road3App.Tests
             Assert.Equal(v.ID, taken.ID);
             Assert.Same(taken, entry.Vehicle);
         }
+
+        [Fact]
+        public void VehicleAtTheEndOfARoadPassesToTheNextRoadWhenALaneHasRoom()
+        {
+            Road first = new Road() { Lanes = 1, Length = 100 };
+            Road second = new Road() { Lanes = 2, Length = 100 };
+            first.NextContainer = second;
+            RoadVehicle blocker = Put(second, 0, 20, 0);
+            Put(second, 1, 25, 0);
+            RoadVehicle v = Put(first, 0, 95, 10);
+
+            first.Run();
+
+            Assert.Same(v, first.ObjCollection.Single());
+            Assert.Equal(0, v.CurrentSpeed);
+
+            blocker.RemoveFromModel();
+            for (int i = 0; i < 5 && first.ObjCollection.Count > 0; i++)
+                first.Run();
+
+            Assert.Empty(first.ObjCollection);
+            RoadVehicle passed = second.ObjCollection.OfType<RoadVehicle>().Single(rv => rv.ID == v.ID);
+            Assert.Equal(0, passed.Lane);
+            Assert.Equal(passed.Length, passed.Distance);
+            Assert.Equal(v.CurrentSpeed, passed.CurrentSpeed);
+            Assert.True(passed.CurrentSpeed > 0);
+        }
+
+        [Fact]
+        public void GeneratedVehicleEntersTheRoadWithTheSpeedItWasGiven()
+        {
+            Road road = new Road() { SpeedLimit = 20, Lanes = 2, Length = 300 };
+            VehicleGenerator vg = new VehicleGenerator(1) { NextContainer = road };
+
+            vg.Run();
+
+            RoadVehicle v = road.ObjCollection.OfType<RoadVehicle>().Single();
+            Assert.InRange(v.CurrentSpeed, 10, 20);
+            Assert.Equal(v.Length, v.Distance);
+        }
     }
 }

@@ -50,7 +50,7 @@ namespace Road3App.Model.RoadNs
 
         /// <summary>
         /// A vehicle from a crossroad keeps the lane its exit cell is linked to and starts at speed
-        /// 5; other vehicles take the first lane with room.
+        /// 5; other vehicles take the first lane with room and keep their speed.
         /// </summary>
         public override void TakeObj(Obj obj)
         {
@@ -74,6 +74,7 @@ namespace Road3App.Model.RoadNs
             {
                 var u = obj as RoadVehicle;
                 RoadVehicle vehicle = new RoadVehicle(u);
+                vehicle.CurrentSpeed = u.CurrentSpeed;
 
                 for (int i = 0; i < Lanes; i++)
                     if (CheckLane(i))
@@ -91,8 +92,8 @@ namespace Road3App.Model.RoadNs
         }
 
         /// <summary>
-        /// Crossroad vehicles need room in their linked lane; generator vehicles need room in any
-        /// lane; anything else is refused.
+        /// Crossroad vehicles need room in their linked lane; vehicles from a generator or another
+        /// road need room in any lane; anything else is refused.
         /// </summary>
         public override bool CanTakeObj(Obj obj)
         {
@@ -104,7 +105,7 @@ namespace Road3App.Model.RoadNs
                 if (CheckLane(rv.Lane))
                     return true;
             }
-            else if ((obj as Vehicle).Container is VehicleGenerator)
+            else if ((obj as Vehicle).Container is VehicleGenerator || (obj as Vehicle).Container is Road)
             {
                 for (int i = 0; i < Lanes; i++)
                     if (CheckLane(i))

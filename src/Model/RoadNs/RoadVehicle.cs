@@ -1,4 +1,3 @@
-using Road3App.Model.CrossroadNs;
 using System;
 using System.Linq;
 
@@ -183,11 +182,11 @@ namespace Road3App.Model.RoadNs
 
             int raceLenEnd = (this.Container as Road).Length - this.Distance;
 
-            // When this tick's travel would reach the road end the vehicle leaves: removed if no
-            // crossroad follows, handed on if accepted, otherwise stopped.
+            // When this tick's travel would reach the road end the vehicle leaves: removed if
+            // nothing follows, handed on if accepted, otherwise stopped.
             if (CurrentSpeed >= raceLenEnd)
             {
-                CrossRoad nextContainer = (this.Container as Road).NextContainer as CrossRoad;
+                Container nextContainer = (this.Container as Road).NextContainer;
                 if (nextContainer == null)
                 {
                     this.RemoveFromModel();
