@@ -15,6 +15,7 @@ namespace Road3App.Views
     {
         MainViewModel _viewModel;
         bool _connMode = false;
+        TransformControl _pressed;
 
         public MainView()
         {
@@ -79,6 +80,21 @@ namespace Road3App.Views
                             tc.Drop -= tc_Drop;
                         });
                     }
+                };
+            // Remove takes away the part last pressed on the canvas; the view model then drops its
+            // control.
+            RoadNetwork.PreviewMouseLeftButtonDown += (s, ea) =>
+                _pressed = ItemsControl.ContainerFromElement(null, ea.OriginalSource as DependencyObject) as TransformControl ?? _pressed;
+            RemoveButton.Click += (s, ea) =>
+                {
+                    Container c = _pressed == null ? null : _pressed.DataContext as Container;
+                    if (c is Road)
+                        _viewModel.RoadNetwork.RemoveRoad(c as Road);
+                    else if (c is CrossRoad)
+                        _viewModel.RoadNetwork.RemoveCrossRoad(c as CrossRoad);
+                    else if (c is VehicleGenerator)
+                        _viewModel.RoadNetwork.RemoveVehGen(c as VehicleGenerator);
+                    _pressed = null;
                 };
             InitButton.Click += (s, ea) => _viewModel.InitTest();
             StartStopButton.Click += (s, ea) => _viewModel.StartStop();

@@ -24,9 +24,7 @@ namespace Road3App.Services.Converters
             if (values[0] != DependencyProperty.UnsetValue) current = (Cell)values[0];
             if (values[1] != DependencyProperty.UnsetValue) prev = (Cell)values[1];
             if (values[2] != DependencyProperty.UnsetValue) next = (Cell)values[2];
-            // Current is passed as the first argument, which the three-argument overload takes as
-            // the previous cell.
-            angle = GetRotationAngle(current, prev, next);
+            angle = GetRotationAngle(prev, current, next);
             return angle;
         }
 

@@ -1,0 +1,4 @@
+using System.Windows;
+
+// TransformControl's template comes from Themes/Generic.xaml in this assembly.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
