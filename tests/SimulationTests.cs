@@ -13,8 +13,8 @@ namespace Road3App.Tests
     public class SimulationTests
     {
         /// <summary>
-        /// Builds what the user builds with the toolbar and Connect mode: a generator feeding a road
-        /// into a 1x1 crossroad (entry on the left, exit on the right) and a road leaving it.
+        /// A 1x1 crossroad as the wizard and Connect mode build it: entry on the left with a light
+        /// that starts red, exit on the right, the first road leading in and the second leading out.
         /// </summary>
         static CrossRoad BuildCrossRoad(Road into, Road outOf)
         {
