@@ -71,6 +71,12 @@ namespace Road3App.Tests
             cr.SwitchPhase();
             Assert.Same(first, cr.CurrentPhase);
             Assert.Equal(TrafficLightStates.Green, west.TrafficLight.State);
+
+            // A run with no phase taken yet sets the lights from the first phase.
+            cr.CurrentPhase = null;
+            west.TrafficLight.State = TrafficLightStates.Red;
+            cr.Run();
+            Assert.Equal(TrafficLightStates.Green, west.TrafficLight.State);
         }
 
         static CrossRoad Grid5x5()
@@ -107,6 +113,11 @@ namespace Road3App.Tests
             Assert.All(path.Skip(1).Take(path.Count - 2), c => Assert.Equal(CellStates.None, c.State));
             for (int i = 1; i < path.Count; i++)
                 Assert.Equal(1, System.Math.Abs(path[i].Coords.X - path[i - 1].Coords.X) + System.Math.Abs(path[i].Coords.Y - path[i - 1].Coords.Y));
+
+            // A position with no cell at all is gone round as well.
+            cr = Grid5x5();
+            cr.Grid.Remove(cr.GetCells(2, 2).Single());
+            Assert.Same(cr.GetCells(4, 2).Single(), Route(cr).Last());
         }
 
         [Fact]

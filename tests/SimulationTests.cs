@@ -72,6 +72,21 @@ namespace Road3App.Tests
             Assert.All(lightsOnLeaving, l => Assert.Equal(TrafficLightStates.Green, l));
         }
 
+        [Fact]
+        public void NetworkBuiltWithThreeIntervalsRunsOnItsTimer()
+        {
+            RoadNetwork network = new RoadNetwork(20, 20, 20);
+            Road road = new Road() { Lanes = 1, Length = 100, SpeedLimit = 20 };
+            int added = 0;
+            road.ObjectAdded += (s, e) => added++;
+            network.AddRoad(road);
+            network.AddVehGen(new VehicleGenerator(1) { NextContainer = road });
+            network.Start();
+            RunDispatcherUntil(() => added > 0, TimeSpan.FromSeconds(10));
+            network.Stop();
+            Assert.True(added > 0);
+        }
+
         static void RunDispatcherUntil(Func<bool> done, TimeSpan limit)
         {
             DispatcherFrame frame = new DispatcherFrame();

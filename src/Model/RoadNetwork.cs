@@ -43,20 +43,14 @@ namespace Road3App.Model
         /// With no argument the network ticks every 100 milliseconds.
         /// </summary>
         public RoadNetwork() : this(100) { }
+        public RoadNetwork(int interval) : this(interval, interval, interval) { }
         /// <summary>
-        /// Only this constructor creates the timer, so a network built directly with the
-        /// three-interval constructor has a null timer and Start or Stop on it throws.
-        /// </summary>
-        public RoadNetwork(int interval) : this(interval, interval, interval)
-        {
-            _timer = InitHelper.InitTimer(interval, (s, ea) => Run());
-        }
-        /// <summary>
-        /// The three intervals are accepted but not used; every part runs on the single shared
-        /// timer.
+        /// Every part runs on the single shared timer, which ticks at the road interval; the other
+        /// two intervals are not used.
         /// </summary>
         public RoadNetwork(int roadInterval, int CRInterval, int VGInterval)
         {
+            _timer = InitHelper.InitTimer(roadInterval, (s, ea) => Run());
             CRCollection = new List<CrossRoad>();
             RoadCollection = new List<Road>();
             VGCollection = new List<VehicleGenerator>();

@@ -97,7 +97,7 @@ namespace Road3App.Model.CrossroadNs
             set
             {
                 _CurrentPhase = value;
-                RaisePropertyChanged("SelectedPhase");
+                RaisePropertyChanged("CurrentPhase");
             }
         }
 
@@ -164,9 +164,10 @@ namespace Road3App.Model.CrossroadNs
         }
 
         /// <summary>
-        /// Each call is one tick. A phase of Length 3 runs ticks 1 to 3; on the fourth call counter
-        /// is reset, the next phase is taken with wrap to the first, and lights are updated.
-        /// Without any phases this does nothing.
+        /// Each call is one tick. The first call takes the first phase and sets the lights from it.
+        /// A phase of Length 3 runs ticks 1 to 3; on the fourth call counter is reset, the next
+        /// phase is taken with wrap to the first, and lights are updated. Without any phases this
+        /// does nothing.
         /// </summary>
         public void SwitchPhase()
         {
@@ -175,6 +176,7 @@ namespace Road3App.Model.CrossroadNs
                 Phase firstPhase =  PhaseCollection.FirstOrDefault();
                 if (firstPhase == null) return;
                 else CurrentPhase = firstPhase;
+                this.UpdateTrafficLightStates();
             }
             if (counter >= CurrentPhase.Length)
             {

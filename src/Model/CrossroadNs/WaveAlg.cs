@@ -106,9 +106,9 @@ namespace Road3App.Model.CrossroadNs
             if (x < 0 || x >= width || y < 0 || y >= height)
                 return;
 
-            // The finish is let in even when its state is not None, so a closed target cell can
-            // still end the path.
-            if (_grid[x, y].State != CellStates.None && _grid[x, y].Coords != _finish.Coords)
+            // A position with no cell is not passable. The finish is let in even when its state is
+            // not None, so a closed target cell can still end the path.
+            if (_grid[x, y] == null || _grid[x, y].State != CellStates.None && _grid[x, y].Coords != _finish.Coords)
                 return;
 
             // A cell is only relabelled when the new weight is lower, which keeps the wave from
