@@ -93,9 +93,7 @@ namespace Road3App.ViewModels
             set
             {
                 _heigth = value;
-                // The notified name is "height" while the property is "heigth", so a binding to
-                // heigth is not updated by this change.
-                RaisePropertyChanged("height");
+                RaisePropertyChanged("heigth");
             }
         }
         string _param;

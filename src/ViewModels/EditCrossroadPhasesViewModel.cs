@@ -77,9 +77,10 @@ namespace Road3App.ViewModels
             if (SelectedPhase == null)
             {
                 if (PhaseCollection.Count == 0) AddPhase();
-                // Setting SelectedPhase runs LoadStates first, so on the path above the lights are
-                // overwritten with that phase's stored states before being read back.
-                SelectedPhase = PhaseCollection.First();
+                // The field is set, not SelectedPhase, whose LoadStates would overwrite the lights
+                // with the phase's stored states before they are read back.
+                _selectedPhase = PhaseCollection.First();
+                RaisePropertyChanged("SelectedPhase");
             }
             _cr.Grid.Where(c => c.TrafficLight != null).ToList().
                     ForEach(c => SelectedPhase.AddState(c.Coords, c.TrafficLight.State));

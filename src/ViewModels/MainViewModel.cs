@@ -145,9 +145,6 @@ namespace Road3App.ViewModels
                 {
                     Road firstRoad = first as Road;
                     CrossRoad secondCr = second as CrossRoad;
-                    // NextContainer is set before the dialog, so the road stays linked to the
-                    // crossroad even if the cell dialog is cancelled.
-                    firstRoad.NextContainer = secondCr;
                     AddConnectorViewModel viewmodel = new AddConnectorViewModel(secondCr, firstRoad, "press on start cells from center of road");
                     AddConnectorUC ww = new AddConnectorUC() { DataContext = viewmodel };
                     EditWindow w = new EditWindow(ww);
@@ -155,6 +152,8 @@ namespace Road3App.ViewModels
                     // ShowDialog returns a nullable bool; .Value throws if it comes back null.
                     if (result.Value)
                     {
+                        // The road is linked only once its cells are confirmed.
+                        firstRoad.NextContainer = secondCr;
                         RCRConnector.AddConnections(secondCr, firstRoad, viewmodel.CellSequence);
                     }
                 }

@@ -59,8 +59,9 @@ namespace Road3App.Views
                 };
             AddConnectorButton.Click += (s, ea) =>
                 {
-                    // Handlers are attached only to containers present when the mode is switched
-                    // on. They are detached only from containers present when it is switched off.
+                    // Handlers are attached to containers present when the mode is switched on,
+                    // and below to those added while it is on. They are detached only from
+                    // containers present when it is switched off.
                     _connMode = !_connMode;
                     this.AllowDrop = _connMode;
 
@@ -80,6 +81,11 @@ namespace Road3App.Views
                             tc.Drop -= tc_Drop;
                         });
                     }
+                };
+            _viewModel.ContainerCollection.CollectionChanged += (s, ea) =>
+                {
+                    if (_connMode && ea.NewItems != null)
+                        foreach (TransformControl tc in ea.NewItems) { tc.MouseLeftButtonDown += tc_MouseLeftButtonDown; tc.Drop += tc_Drop; }
                 };
             // Remove takes away the part last pressed on the canvas; the view model then drops its
             // control.

@@ -67,11 +67,10 @@ namespace Road3App.Views.UserControls
             {
                 // Snap to grid
                 const int grid = 20;
-                // X % 20 keeps the sign of X, so for negative X the remainder is negative, never
-                // reaches 10, and the value moves toward zero. Example: X = 33 gives 13, which
-                // rounds up to 40.
-                double _x = X % grid;
-                double _y = Y % grid;
+                // The remainder is taken from 0 to 20 for negative X as well. Example: X = 33 gives
+                // 13, which rounds up to 40, and X = -13 gives 7, which rounds down to -20.
+                double _x = (X % grid + grid) % grid;
+                double _y = (Y % grid + grid) % grid;
                 // Rounds to the nearest multiple of 20, with a remainder of exactly 10 rounding
                 // up. X and Y keep their raw values and only Margin is snapped, so drag deltas add
                 // up without being lost to snapping.
@@ -140,9 +139,9 @@ namespace Road3App.Views.UserControls
             CaptureMouse();
             // Interaction mode: 0 is idle, 1 is moving, 2 is rotating.
             _interaction = 1;
-            // Move never updates this point, so each MouseMove adds the whole offset since the
-            // press to X and Y again.
-            _previousPosition = e.GetPosition(this);
+            // Taken in the parent, which does not move with the control, so each MouseMove adds
+            // only the offset since the last one.
+            _previousPosition = e.GetPosition(VisualParent as IInputElement);
         }
 
         private void RotateControlLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -169,8 +168,10 @@ namespace Road3App.Views.UserControls
 
                 if (_interaction == 1)
                 {
-                    double deltaX = currentPoistion.X - _previousPosition.X;
-                    double deltaY = currentPoistion.Y - _previousPosition.Y;
+                    Point parentPosition = e.GetPosition(VisualParent as IInputElement);
+                    double deltaX = parentPosition.X - _previousPosition.X;
+                    double deltaY = parentPosition.Y - _previousPosition.Y;
+                    _previousPosition = parentPosition;
 
                     Translate(deltaX, deltaY);
                 }
@@ -185,9 +186,8 @@ namespace Road3App.Views.UserControls
         private void Control_MouseLeave(object sender, MouseEventArgs e)
         {
             _controlContainer.Visibility = Visibility.Hidden;
-            // The Z-index is reset even when AllowMove was false on entry, in which case the saved
-            // value comes from an earlier hover or is the default 0.
-            Panel.SetZIndex(this, _previousZIndex);
+            // Only MouseEnter with AllowMove raised the Z-index and saved the old one.
+            if (AllowMove) Panel.SetZIndex(this, _previousZIndex);
         }
 
         private void Control_MouseEnter(object sender, MouseEventArgs e)

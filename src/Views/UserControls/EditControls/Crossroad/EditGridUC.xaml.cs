@@ -22,6 +22,8 @@ namespace Road3App.Views.UserControls.EditControls.Crossroad
 
         private void EditCellStatesCrossRoadUC_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is CrossroadViewModel)
+                ((CrossroadViewModel)e.OldValue).GridChanged -= _viewModel_GridChanged;
             _viewModel = this.DataContext as CrossroadViewModel;
             if (_viewModel == null) return;
             // Only "cell" and "trafficlight" select a collection; any other value leaves
