@@ -8,7 +8,7 @@ namespace Road3App.Services.Converters
     /// <summary>
     /// Maps a cell state to the background brush of that cell.
     /// </summary>
-    class CellStateConverter2 : IValueConverter
+    class CellStateConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
