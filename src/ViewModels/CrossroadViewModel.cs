@@ -83,17 +83,17 @@ namespace Road3App.ViewModels
             }
         }
 
-        private int _heigth;
-        public int heigth
+        private int _height;
+        public int height
         {
             get
             {
-                return _heigth;
+                return _height;
             }
             set
             {
-                _heigth = value;
-                RaisePropertyChanged("heigth");
+                _height = value;
+                RaisePropertyChanged("height");
             }
         }
         string _param;
@@ -113,7 +113,7 @@ namespace Road3App.ViewModels
             // collection sees no new cells.
             CellCollection = new ObservableCollection<CellUC>();
             width = _cr.width;
-            heigth = _cr.height;
+            height = _cr.height;
             RotationAngle = _cr.Angle;
             // On every grid change fresh controls are built for each cell, both as a cell and as a
             // traffic light, and replace the old ones before listeners are told.
@@ -122,7 +122,7 @@ namespace Road3App.ViewModels
                 CellCollection = new ObservableCollection<CellUC>(_cr.Grid.Select(c => new CellUC(c)));
                 TrafficLightCollection = new ObservableCollection<TrafficLightUC>(_cr.Grid.Select(c => new TrafficLightUC(c)));
                 width = _cr.width;
-                heigth = _cr.height;
+                height = _cr.height;
                 OnGridChanged();
             };
             // Firing the crossroad's change at once fills the collections and size straight away

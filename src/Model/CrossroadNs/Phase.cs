@@ -10,15 +10,15 @@ namespace Road3App.Model.CrossroadNs
     /// </summary>
     public class Phase : BaseObj
     {
-        private int _Lenght;
+        private int _Length;
         /// <summary>
         /// Длительность фазы в тиках
         /// </summary>
         public virtual int Length
         {
-            get { return _Lenght; }
+            get { return _Length; }
             set { 
-                _Lenght = value;
+                _Length = value;
                 RaisePropertyChanged("Length"); 
             }
         }

@@ -164,7 +164,7 @@ namespace Road3App.Views.UserControls
         {
             if (_interaction != 0)
             {
-                Point currentPoistion = e.GetPosition(this);
+                Point currentPosition = e.GetPosition(this);
 
                 if (_interaction == 1)
                 {
@@ -177,7 +177,7 @@ namespace Road3App.Views.UserControls
                 }
                 else if (_interaction == 2)
                 {
-                    double angle = GetAngle(currentPoistion);
+                    double angle = GetAngle(currentPosition);
                     Rotate(angle);
                 }
             }

@@ -45,8 +45,8 @@ namespace Road3App.Views.UserControls.EditControls.Crossroad
 
             mainGrid.RowDefinitions.Clear();
             mainGrid.ColumnDefinitions.Clear();
-            // Two more rows and columns than the crossing's size, e.g. heigth 3 gives 5 rows.
-            for (int i = 0; i < _viewModel.heigth + 2; i++) mainGrid.RowDefinitions.Add(new RowDefinition());
+            // Two more rows and columns than the crossing's size, e.g. height 3 gives 5 rows.
+            for (int i = 0; i < _viewModel.height + 2; i++) mainGrid.RowDefinitions.Add(new RowDefinition());
             for (int i = 0; i < _viewModel.width + 2; i++) mainGrid.ColumnDefinitions.Add(new ColumnDefinition());
        }
        /// <summary>
