@@ -146,8 +146,8 @@ namespace Road3App.ViewModels
                     Road firstRoad = first as Road;
                     CrossRoad secondCr = second as CrossRoad;
                     AddConnectorViewModel viewmodel = new AddConnectorViewModel(secondCr, firstRoad, "press on start cells from center of road");
-                    AddConnectorUC ww = new AddConnectorUC() { DataContext = viewmodel };
-                    EditWindow w = new EditWindow(ww);
+                    AddConnectorUC acuc = new AddConnectorUC() { DataContext = viewmodel };
+                    EditWindow w = new EditWindow(acuc);
                     var result = w.ShowDialog();
                     // ShowDialog returns a nullable bool; .Value throws if it comes back null.
                     if (result.Value)
@@ -167,8 +167,8 @@ namespace Road3App.ViewModels
                     // Unlike the road-to-crossroad case, no NextContainer is set here; only cell
                     // connections are made, and only when the dialog is confirmed.
                     AddConnectorViewModel viewmodel = new AddConnectorViewModel(firstCr, secondRoad, "press on finish cells from center of road");
-                    AddConnectorUC ww = new AddConnectorUC() { DataContext = viewmodel };
-                    EditWindow w = new EditWindow(ww);
+                    AddConnectorUC acuc = new AddConnectorUC() { DataContext = viewmodel };
+                    EditWindow w = new EditWindow(acuc);
                     var result = w.ShowDialog();
                     if (result.Value)
                     {

@@ -30,7 +30,7 @@ namespace Road3App.Views
                 {
                     // Starting values shown in the dialog: one lane, length 100, speed limit 20.
                     Road r = new Road() { Lanes = 1, Length = 100, SpeedLimit = 20 };
-                    EditRoadUC cr = new EditRoadUC(r); EditWindow w = new EditWindow(cr);
+                    EditRoadUC er = new EditRoadUC(r); EditWindow w = new EditWindow(er);
                     // The dialog edits r in place. ShowDialog returns false unless OK is pressed,
                     // so .Value never throws and a cancelled road is dropped.
                     if (w.ShowDialog().Value)

@@ -35,7 +35,7 @@ namespace Road3App.Views.UserControls
 		/// Next: the page shown in the frame decides which step runs, and each step builds the next
 		/// page.
 		/// </summary>
-		private void Button_Click_1(object sender, RoutedEventArgs e)
+		private void NextButton_Click(object sender, RoutedEventArgs e)
 		{
 			
 			if(frame.Content == editDims)
@@ -44,9 +44,9 @@ namespace Road3App.Views.UserControls
 				// with a message.
 				try
 				{
-					int cl = int.Parse(editDims.crWidth.Text);
-					int rt = int.Parse(editDims.crHeight.Text);
-					CrossRoadHelper.CreateGrid(_cr, cl, rt);
+					int width = int.Parse(editDims.crWidth.Text);
+					int height = int.Parse(editDims.crHeight.Text);
+					CrossRoadHelper.CreateGrid(_cr, width, height);
 					editDims.message.Text = "";
 					// A fresh view model and page on every pass, so cell states follow the grid
 					// just created.
@@ -83,7 +83,7 @@ namespace Road3App.Views.UserControls
 		/// Back reuses the stored pages, so earlier entries stay as typed; Back from the first page
 		/// does nothing.
 		/// </summary>
-		private void Button_Click_2(object sender, RoutedEventArgs e)
+		private void BackButton_Click(object sender, RoutedEventArgs e)
 		{
 			if(frame.Content == editCellStates)
 			{

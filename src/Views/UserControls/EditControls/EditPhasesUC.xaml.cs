@@ -25,17 +25,17 @@ namespace Road3App.Views.UserControls.EditControls
             _viewModel = this.DataContext as EditCrossRoadPhasesViewModel;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void AddButton_Click(object sender, RoutedEventArgs e)
         {
             _viewModel.AddPhase();
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void InsertButton_Click(object sender, RoutedEventArgs e)
         {
             _viewModel.InsertPhase();
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void RemoveButton_Click(object sender, RoutedEventArgs e)
         {
             _viewModel.RemovePhase();
         }
@@ -43,7 +43,7 @@ namespace Road3App.Views.UserControls.EditControls
         /// <summary>
         /// Every mouse press on the grid stores the current states through the view model.
         /// </summary>
-        private void EditGridUC_MouseDown_1(object sender, MouseButtonEventArgs e)
+        private void EditGridUC_MouseDown(object sender, MouseButtonEventArgs e)
         {
             _viewModel.SaveStates();
         }

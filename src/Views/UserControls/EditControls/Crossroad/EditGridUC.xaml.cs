@@ -17,10 +17,10 @@ namespace Road3App.Views.UserControls.EditControls.Crossroad
             InitializeComponent();
             // The grid is rebuilt whenever a new view model is assigned, not only once at
             // construction.
-            this.DataContextChanged += new DependencyPropertyChangedEventHandler(EditCellStatesCrossRoadUC_DataContextChanged);
+            this.DataContextChanged += new DependencyPropertyChangedEventHandler(EditGridUC_DataContextChanged);
         }
 
-        private void EditCellStatesCrossRoadUC_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void EditGridUC_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (e.OldValue is CrossroadViewModel)
                 ((CrossroadViewModel)e.OldValue).GridChanged -= _viewModel_GridChanged;

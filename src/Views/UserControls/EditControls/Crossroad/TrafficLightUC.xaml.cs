@@ -29,7 +29,7 @@ namespace Road3App.Views.UserControls.EditControls.Crossroad
         /// <summary>
         /// Clicks on a cell without a traffic light do nothing.
         /// </summary>
-        private void Rectangle_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
+        private void Rectangle_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Cell cell = this.DataContext as Cell;
             if (cell == null) return;
