@@ -85,7 +85,6 @@ namespace Road3App.Model
             IsSelected = vehicle.IsSelected;
             MaxSpeed = vehicle.MaxSpeed;
             Color = vehicle.Color;
-            MaxSpeed = vehicle.MaxSpeed;
             MaxAcceleration = vehicle.MaxAcceleration;
             MinAcceleration = vehicle.MinAcceleration;
             Length = vehicle.Length;

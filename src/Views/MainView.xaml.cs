@@ -108,7 +108,7 @@ namespace Road3App.Views
 
         void tc_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var tc = sender as Road3App.Views.UserControls.TransformControl;
+            var tc = sender as TransformControl;
 
             if (tc == null)
                 return;
@@ -123,8 +123,8 @@ namespace Road3App.Views
             if (!e.Data.GetDataPresent("TransformControl"))
                 return;
 
-            var droppedTc = e.Data.GetData("TransformControl") as Road3App.Views.UserControls.TransformControl;
-            var actualTc = sender as Road3App.Views.UserControls.TransformControl;
+            var droppedTc = e.Data.GetData("TransformControl") as TransformControl;
+            var actualTc = sender as TransformControl;
 
             var droppedCont = droppedTc.DataContext as Container;
             var actualCont = actualTc.DataContext as Container;

@@ -111,7 +111,7 @@ namespace Road3App.Model.CrossroadNs
             {
                 int occupied = Grid.Where(c => c.State == CellStates.None).Where(c => c.IsOccupied).Count();
                 int maximum = Grid.Where(c => c.State == CellStates.None).Count();
-                return (double)occupied / (double)maximum;
+                return (double)occupied / maximum;
             }
         }
 

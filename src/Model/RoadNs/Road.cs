@@ -120,10 +120,10 @@ namespace Road3App.Model.RoadNs
         private bool CheckLane(int lane)
         {
             int gap = 30;
-            return ((ObjCollection.OfType<RoadVehicle>()
+            return ObjCollection.OfType<RoadVehicle>()
                     .Where(rv => rv.Lane == lane)
                     .Where(rv => (rv.Distance - rv.Length) <= gap)
-                    .Count() > 0) ? 0 : 1) == 1;
+                    .Count() == 0;
         }
     }
 }

@@ -16,16 +16,11 @@ namespace Road3App.Services.Converters
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double angle = 0;
-            Cell current, prev;
-            Cell next = null;
-            prev = null;
-            current = null;
+            Cell current = null, prev = null, next = null;
             if (values[0] != DependencyProperty.UnsetValue) current = (Cell)values[0];
             if (values[1] != DependencyProperty.UnsetValue) prev = (Cell)values[1];
             if (values[2] != DependencyProperty.UnsetValue) next = (Cell)values[2];
-            angle = GetRotationAngle(prev, current, next);
-            return angle;
+            return (double)GetRotationAngle(prev, current, next);
         }
 
         /// <summary>

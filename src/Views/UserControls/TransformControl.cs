@@ -85,13 +85,11 @@ namespace Road3App.Views.UserControls
         {
             // Angles are measured around the control's centre, in the control's own coordinates.
             Point offset = new Point(ActualWidth / 2, ActualHeight / 2);
-            Point previous = new Point(_previousPosition.X, _previousPosition.Y);
-            Point current = new Point(currentPosition.X, currentPosition.Y);
 
-            double previousX = previous.X - offset.X;
-            double previousY = previous.Y - offset.Y;
-            double currentX = current.X - offset.X;
-            double currentY = current.Y - offset.Y;
+            double previousX = _previousPosition.X - offset.X;
+            double previousY = _previousPosition.Y - offset.Y;
+            double currentX = currentPosition.X - offset.X;
+            double currentY = currentPosition.Y - offset.Y;
 
             double previousAngle = Math.Atan2(previousY, previousX);
             double currentAngle = Math.Atan2(currentY, currentX);
